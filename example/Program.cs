@@ -94,7 +94,7 @@ public static partial class Example
                     break;
                 case "click":
                     if (GameObject.Find(rest) is null || !(clicks.ContainsKey(rest) || rest.StartsWith("Level "))) Debug.Log("no button " + rest);
-                    else foreach (var call in clicks.GetValueOrDefault(rest, new[] { "Game Manager LevelSelectInMenu " + int.Parse(rest[6..]) })) Send(call);
+                    else foreach (var call in clicks.TryGetValue(rest, out var calls) ? calls : new[] { "Game Manager LevelSelectInMenu " + int.Parse(rest[6..]) }) Send(call);
                     break;
                 case "send":
                     Send(rest);

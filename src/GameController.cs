@@ -192,7 +192,10 @@ public class GameController : MonoBehaviour
 
     private void ShowWinResult()
     {
-        
+        buttonControllerScript.ShowPanelResults();
+        GameObject results = GameObject.Find("Canvas").transform.Find("Result Panel").gameObject.transform.Find("Win").gameObject;
+        results.SetActive(true);
+        GiveTicketsEarned();
     }
 
     private IEnumerator AutoNextLevel()

@@ -32,6 +32,29 @@ public abstract class GameTest : IDisposable
 
     protected static void Throw() => Do("touch 540 300", "release 540 900");
 
+    /// <summary>Throws the last balls onto the floor, each after the one before has come out.</summary>
+    protected static void Miss(int balls)
+    {
+        for (int i = 0; i < balls; i++)
+        {
+            Throw();
+            Do("hit Floor", "wait 1");
+        }
+    }
+
+    /// <summary>Throws a ball into each bucket in turn, then waits for the next scene to open.</summary>
+    protected static void WinLevel()
+    {
+        for (int i = 0, buckets = Manager.bucketsRemaining; i < buckets; i++)
+        {
+            Throw();
+            Do($"enter Bucket {i}/Bucket Sensor", "wait 2.5");
+        }
+        Do("wait 8");
+    }
+
+    protected static GameObject CurrentBall => Get<PerfectCamera>("Main Camera").ball;
+
     protected static string Scene => SceneManager.GetActiveScene().name;
     protected static GameManager Manager => Get<GameManager>("Game Manager");
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
