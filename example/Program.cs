@@ -93,8 +93,9 @@ public static partial class Example
                     Ball()?.SendMessage("OnCollisionEnter", new Collision(target.transform, new Vector3(0, 0, speed.Length > 0 ? Number(speed[0]) : 10)));
                     break;
                 case "click":
-                    if (GameObject.Find(rest) is null || !(clicks.ContainsKey(rest) || rest.StartsWith("Level "))) Debug.Log("no button " + rest);
-                    else foreach (var call in clicks.TryGetValue(rest, out var calls) ? calls : new[] { "Game Manager LevelSelectInMenu " + int.Parse(rest[6..]) }) Send(call);
+                    string[] calls = rest.StartsWith("Level ") ? new[] { "Game Manager LevelSelectInMenu " + int.Parse(rest[6..]) } : clicks.GetValueOrDefault(rest);
+                    if (GameObject.Find(rest) is null || calls is null) Debug.Log("no button " + rest);
+                    else foreach (var call in calls) Send(call);
                     break;
                 case "send":
                     Send(rest);

@@ -74,7 +74,7 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 point) => new Vector3(point.x / 1080, point.y / 1920, point.z);
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     /// <summary>A body of mass 1: forces change its velocity, and nothing moves by itself.</summary>
     public class Rigidbody : Component
@@ -83,7 +83,7 @@ namespace UnityEngine
         public Vector3 velocity, angularVelocity;
 
         static Vector3 Change(Vector3 force, ForceMode mode) =>
-            mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Engine.step;
+            mode == ForceMode.Impulse ? force : force * Engine.step;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += Change(force, mode);
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);

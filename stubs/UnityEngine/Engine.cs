@@ -180,7 +180,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetMouseButton(int button) => button == 0 && held;
-        public static bool GetKeyDown(KeyCode code) => code != KeyCode.None && key == code;
+        public static bool GetKeyDown(KeyCode code) => key == code;
     }
 
     public static class Debug
