@@ -20,7 +20,7 @@ public class GameController : MonoBehaviour
     private AudioSource source;
     private ButtonController buttonControllerScript;
     private bool showResults;
-    private GameObject watchAdButon;
+    private GameObject watchAdButton;
     private ParticleSystem confettiParticles;
 
     void Awake()
@@ -69,17 +69,17 @@ public class GameController : MonoBehaviour
             LoseResult();
             showResults = true;
 
-            watchAdButon = GameObject.Find("Canvas").transform.Find("Result Panel").gameObject
+            watchAdButton = GameObject.Find("Canvas").transform.Find("Result Panel").gameObject
                 .transform.Find("Lose").gameObject.transform.Find("Watch Ad").gameObject;
 
             if (Advertisement.IsReady() == false)
             {
-                watchAdButon.SetActive(false);
+                watchAdButton.SetActive(false);
             }
             else
             {
                 // Analytics
-                watchAdButon.SetActive(true);
+                watchAdButton.SetActive(true);
                 AnalyticsEvent.AdOffer(true);
             }
         }

@@ -53,12 +53,12 @@ public class RestartScene : MonoBehaviour
     // restart current level
     public void RestartLevel()
     {
-        StartCoroutine(RestartLevellDelay());
+        StartCoroutine(RestartLevelDelay());
         PlayButtonSoundEffect();
         AnalyticsEvent.LevelFail(gameManagerScript.currentScene);
     }
 
-    IEnumerator RestartLevellDelay()
+    IEnumerator RestartLevelDelay()
     {
         yield return new WaitForSeconds(1f);
         Scene sceneLoaded = SceneManager.GetActiveScene();

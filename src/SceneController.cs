@@ -7,21 +7,21 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class SceneController : MonoBehaviour
 {
-    private GameManager gameManangerScript;
+    private GameManager gameManagerScript;
 
     void Start()
     {
-        gameManangerScript = GameObject.Find("Scene Controller").GetComponent<GameManager>();
-        gameManangerScript.currentScene = PlayerPrefs.GetString("scene");
-        Debug.Log("current scene name is " + gameManangerScript.currentScene);
+        gameManagerScript = GameObject.Find("Scene Controller").GetComponent<GameManager>();
+        gameManagerScript.currentScene = PlayerPrefs.GetString("scene");
+        Debug.Log("current scene name is " + gameManagerScript.currentScene);
 
-        if (gameManangerScript.currentScene == string.Empty || gameManangerScript.currentScene == "Scene Manager")
+        if (gameManagerScript.currentScene == string.Empty || gameManagerScript.currentScene == "Scene Manager")
         {
             SceneManager.LoadScene("Level 1");
         }
         else
         {
-            SceneManager.LoadScene(gameManangerScript.currentScene);
+            SceneManager.LoadScene(gameManagerScript.currentScene);
         }
     }
 }
