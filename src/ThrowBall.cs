@@ -30,7 +30,7 @@ public class ThrowBall : MonoBehaviour
 
 	private float speedMultiplier;
 
-	private float sen = 0.2f;
+	private float sensitivity = 0.2f;
 
 	private AudioClip throwingSound;
 
@@ -50,13 +50,13 @@ public class ThrowBall : MonoBehaviour
 		rb.useGravity = false;
 		cam = GameObject.Find("Main Camera").GetComponent<PerfectCamera>();
 		gameManagerScript = GameObject.Find("Game Manager").GetComponent<GameManager>();
-		base.transform.parent = cam.transform;
-		base.transform.localPosition = new Vector3(0f, -1.2f, 2f);
+		transform.parent = cam.transform;
+		transform.localPosition = new Vector3(0f, -1.2f, 2f);
 	}
 
 	private void Start()
 	{
-		cam.ball = base.transform.gameObject;
+		cam.ball = gameObject;
 		gameManagerScript.gameStarted = true;
 	}
 
@@ -65,7 +65,7 @@ public class ThrowBall : MonoBehaviour
 		// Runs before the rolling checks so a resting ball is removed once no balls remain.
 		if (gameManagerScript.balls <= 0 && !isRolling)
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		if (ballTossFinished && isRolling)
 		{
@@ -100,11 +100,11 @@ public class ThrowBall : MonoBehaviour
 		// Vertical swipe drives power; a downward swipe is mirrored to positive below.
 		float deltaY = releasePos.y - touchPos.y;
 		float deltaX = releasePos.x - touchPos.x;
-		// Example: a 0.5 sideways swipe with sen 0.2 gives a 0.1 sideways impulse.
-		float sideForce = deltaX * sen;
+		// Example: a 0.5 sideways swipe with sensitivity 0.2 gives a 0.1 sideways impulse.
+		float sideForce = deltaX * sensitivity;
 		float power = deltaY;
 		gameManagerScript.ballIsThrown = true;
-		base.transform.parent = null;
+		transform.parent = null;
 		rb.useGravity = true;
 		if (power < 0f)
 		{
@@ -119,9 +119,9 @@ public class ThrowBall : MonoBehaviour
 		{
 			power = maxPower;
 		}
-		rb.AddForceAtPosition(cam.transform.forward * power + cam.transform.up * power, base.transform.forward * power, ForceMode.Impulse);
+		rb.AddForceAtPosition(cam.transform.forward * power + cam.transform.up * power, transform.forward * power, ForceMode.Impulse);
 		rb.AddForce(sideForce, 0f, 0f, ForceMode.Impulse);
-		rb.AddTorque(base.transform.forward * (power * 10f) * cam.transform.forward.x);
+		rb.AddTorque(transform.forward * (power * 10f) * cam.transform.forward.x);
 		gameManagerScript.balls--;
 		StartCoroutine(AutoSpawnBall());
 		// A soundEffects value of zero means sound is on.
@@ -243,7 +243,7 @@ public class ThrowBall : MonoBehaviour
 		MeshRenderer mesh = GetComponent<MeshRenderer>();
 		mesh.enabled = false;
 		yield return new WaitForSeconds(1.25f);
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	/// <summary>
