@@ -16,7 +16,7 @@ public class GameController : MonoBehaviour
     public int extraBallsToGive;
     private AudioClip winSound;
     private AudioClip loseSound;
-    private AudioClip button;
+    private AudioClip buttonSound;
     private AudioSource source;
     private ButtonController buttonControllerScript;
     private bool showResults;
@@ -36,7 +36,7 @@ public class GameController : MonoBehaviour
 
         winSound = Resources.Load<AudioClip>("Sounds/win");
         loseSound = Resources.Load<AudioClip>("Sounds/lose");
-        button = Resources.Load<AudioClip>("Sounds/button");
+        buttonSound = Resources.Load<AudioClip>("Sounds/button");
 
         confettiParticles = GameObject.Find("ConfettiBlast").GetComponent<ParticleSystem>();
         // The confetti is stopped at load so it only plays on a win.
@@ -116,7 +116,7 @@ public class GameController : MonoBehaviour
 
         if (gameManagerScript.soundEffects == 0)
         {
-            source.PlayOneShot(button, 0.1f);
+            source.PlayOneShot(buttonSound, 0.1f);
         }
 
         // Analytics

@@ -78,18 +78,18 @@ public class PerfectCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// OneSecDelay sets bucketMade to make the camera swing to a bucket. BallResetDelay then brings
+    /// HalfSecDelay sets bucketMade to make the camera swing to a bucket. BallResetDelay then brings
     /// the ball out 2.3 seconds after the call.
     /// </summary>
     public void MoveCamToStartingPosition()
     {
         // stops ball from being thrown
         gameManagerScript.gameStarted = false;
-        StartCoroutine(OneSecDelay());
+        StartCoroutine(HalfSecDelay());
         StartCoroutine(BallResetDelay());
     }
 
-    IEnumerator OneSecDelay()
+    IEnumerator HalfSecDelay()
     {
         yield return new WaitForSeconds(0.5f);
         gameManagerScript.bucketMade = true;

@@ -21,12 +21,12 @@ public class Rope : MonoBehaviour
             Transform childObj = transform.GetChild(i);
 
             childObj.gameObject.AddComponent<HingeJoint>();
-            HingeJoint jOn = childObj.gameObject.GetComponent<HingeJoint>();
+            HingeJoint joint = childObj.gameObject.GetComponent<HingeJoint>();
 
             // Children other than the first need a Rigidbody already, or connectedBody is set to
             // null.
-            jOn.connectedBody = (i == 0) ? rBody : transform.GetChild(i -1).GetComponent<Rigidbody>();
-            jOn.useSpring = true;
+            joint.connectedBody = (i == 0) ? rBody : transform.GetChild(i -1).GetComponent<Rigidbody>();
+            joint.useSpring = true;
         }
     }
 }
