@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Mirrors the game manager's ticket count into the attached Text every frame.
+/// Mirrors the tickets earned this level into the attached Text every frame.
 /// </summary>
 public class DisplayTicketsEarned : MonoBehaviour
 {

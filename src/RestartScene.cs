@@ -97,17 +97,15 @@ public class RestartScene : MonoBehaviour
 
     IEnumerator ShowAdDelay(float timer)
     {
+        yield return new WaitForSeconds(timer);
+
+        // Interstitials show only after level 2 and never in the same level as a rewarded ad.
+        if (Advertisement.IsReady() && gameManagerScript.currentLevel > 2 && gameManagerScript.rewardAdSelected == false)
         {
-            yield return new WaitForSeconds(timer);
-
-            // Interstitials show only after level 2 and never in the same level as a rewarded ad.
-            if (Advertisement.IsReady() && gameManagerScript.currentLevel > 2 && gameManagerScript.rewardAdSelected == false)
-            {
-                Advertisement.Show("video");
-            }
-
-            StartCoroutine(NextLevelDelay());
+            Advertisement.Show("video");
         }
+
+        StartCoroutine(NextLevelDelay());
     }
 
     // load level from level select button
